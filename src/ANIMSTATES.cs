@@ -1,0 +1,15 @@
+public class ANIMSTATES {
+	public enum Infantry {
+		IDLE,
+		RUNNING,
+		ATTACK,
+		FIRE,
+		FLYING_DEATH,
+		STANDING_DEATH,
+		DEATH_LEFT,
+		DEATH_RIGHT,
+		DEATH_BACK,
+		DEATH_FRONT,
+		HOSTAGE_RUNNING
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ShipRocketScript : MonoBehaviour {
+	public float damage = 10f;
+
+	public float getDamage() {
+		return damage;
+	}
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class Sniper3DTutorialEnemyHead : MonoBehaviour {
+	public Transform Head;
+}

@@ -1,0 +1,5 @@
+// Stand-in for Unity's AnimatorUpdateMode: which clock an Animator follows.
+namespace UnityEngine
+{
+	public enum AnimatorUpdateMode { Normal, AnimatePhysics, UnscaledTime }
+}

@@ -1,0 +1,5 @@
+// Stand-in for Unity's KeyCode: the keys the game reads.
+namespace UnityEngine
+{
+	public enum KeyCode { Space = 32 }
+}

@@ -1,0 +1,5 @@
+// Stand-in for Unity's Texture: an image asset, only referenced.
+namespace UnityEngine
+{
+	public class Texture : Object { }
+}
