@@ -91,6 +91,10 @@ public class GameplayScene {
 		look.noZoomSensitivity = 1f;
 		look.zoomSensitivity = 0.5f;
 		look.isZoomSlider = level == 2;
+		if (level == 1) {
+			// Level 1's intro turns the camera by (-6, -12, 0) and back.
+			cam.transform.localEulerAngles = new Vector3(8f, 20f, 0f);
+		}
 		foreach (string name in new string[] { "bulletCastPoint", "shellTransform", "Character_Hands", "CharacterReferences", "promoPanel", "reloadText", "Killshot2Cam", "killshotParticle" }) {
 			Make(name, cam);
 		}
@@ -215,7 +219,7 @@ public class GameplayScene {
 		} else {
 			spawner.soldiers = new EnemySoldierScript[] { Soldier("SoldierA", 30f, 0f, 50f, true), Soldier("SoldierB", -30f, 0f, 50f, false) };
 		}
-		EnemySoldierScript bonus = Soldier("BonusSoldier", 6f, 0f, 86f, false);
+		EnemySoldierScript bonus = Soldier("BonusSoldier", 6f, 0f, 86f, true);
 		bonus.IsBonus = true;
 		EnemyScript civilian = At(Make("Civilian"), -30f, 0f, 60f).AddComponent<EnemyScript>();
 		Body(civilian);
@@ -265,7 +269,7 @@ public class GameplayScene {
 		head.transform.localPosition = new Vector3(0f, 2.25f, 0f);
 		BoxCollider headBox = Make("Character1_Head", head, typeof(BoxCollider)).GetComponent<BoxCollider>();
 		headBox.size = new Vector3(0.5f, 0.5f, 0.5f);
-		Make("dummy", head, typeof(DummyScript));
+		Make("dummy", go, typeof(DummyScript)).transform.localPosition = head.transform.localPosition;
 		Make("healthBar", Make("healthBarRoot", go));
 		GameObject model = Make("Model", go, typeof(Animator), typeof(SkinnedMeshRenderer));
 		enemy.animScript = go.AddComponent<ModelAnimatorScript>();

@@ -563,6 +563,9 @@ public class EnemyScript : MonoBehaviour
 
         private void startFiring()
         {
+            // The move loops call this every pass until firing starts, so a routine still
+            // waiting for the first bullet is replaced rather than joined by another.
+            StopCoroutine("StartFiringRoutine");
             StartCoroutine("StartFiringRoutine");
         }
 

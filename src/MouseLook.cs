@@ -782,9 +782,9 @@ public class MouseLook : MonoBehaviour {
 						BarrelHealthScript barrel = hit.transform.GetComponent<BarrelHealthScript>();
 						barrel.DestroyBarrel();
 					}
-					// This check does not depend on the head check above, so a hit that matches
-					// both runs both blocks.
-					if (hit.transform.tag.Equals("enemy")) {
+					// A head hit's enemy is tagged too; like the barrel, the body damage is for the
+					// shots that missed the head.
+					if (!headShot && hit.transform.tag.Equals("enemy")) {
 						EnemyScript hitEnemy = hit.transform.GetComponent<EnemyScript>();
 						if (hitEnemy.isCivilian) {
 							Constants.IsKilledByPlayer = true;
