@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -6,19 +7,22 @@ using UnityEngine;
 // Drives the host as the start does: commands in, what they print out. Each test begins from a
 // fresh player, with the game's static state as at launch (a loaded scene does not reset it).
 public class Play {
-	static readonly Type[] STATICS = { typeof(Constants), typeof(LMC), typeof(HudScript), typeof(HealthManager), typeof(BGMusicManager), typeof(SoundManager), typeof(EnemyScript), typeof(PlayerScript), typeof(NewStoreScript) };
+	static readonly Dictionary<FieldInfo, object> launch = new Dictionary<FieldInfo, object>();
+
+	static Play() {
+		foreach (Type t in new Type[] { typeof(Constants), typeof(LMC), typeof(HudScript), typeof(HealthManager), typeof(BGMusicManager), typeof(SoundManager), typeof(EnemyScript), typeof(PlayerScript), typeof(NewStoreScript) }) {
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)) {
+				if (!f.IsLiteral && !f.IsInitOnly) {
+					launch[f] = f.GetValue(null);
+				}
+			}
+		}
+	}
 
 	public static void Fresh() {
 		PlayerPrefs.DeleteAll();
-		foreach (Type t in STATICS) {
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)) {
-				if (!f.IsLiteral && !f.IsInitOnly) {
-					f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-				}
-			}
-			if (t.TypeInitializer != null) {
-				t.TypeInitializer.Invoke(null, null);
-			}
+		foreach (KeyValuePair<FieldInfo, object> field in launch) {
+			field.Key.SetValue(null, field.Value);
 		}
 	}
 
@@ -42,7 +46,7 @@ public class Play {
 		} finally {
 			Console.SetOut(console);
 		}
-		Xunit.Assert.DoesNotContain("error:", output.ToString());
+		Xunit.Assert.False(output.ToString().Contains("error:"), output.ToString());
 		return output.ToString();
 	}
 
