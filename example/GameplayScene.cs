@@ -221,8 +221,8 @@ public class GameplayScene {
 		}
 		EnemySoldierScript bonus = Soldier("BonusSoldier", 6f, 0f, 86f, true);
 		bonus.IsBonus = true;
-		EnemyScript civilian = At(Make("Civilian"), -30f, 0f, 60f).AddComponent<EnemyScript>();
-		Body(civilian);
+		EnemySoldierScript civilian = Soldier("Civilian", -30f, 0f, 60f, true);
+		civilian.isSoldier = false;
 		civilian.isCivilian = true;
 		civilian.IsCop = true;
 		civilian.isRayCastFire = true;

@@ -615,8 +615,9 @@ public class EnemyScript : MonoBehaviour
                 OnEnemyExit();
             }
             // Every exit lowers the scene count, whether it comes from the exit trigger or from
-            // the distance check.
+            // the distance check. The unit then goes back to the pool, which ends its move loop.
             LMC.totalEnemyUnitsInScene--;
+            this.Recycle<EnemyScript>();
         }
 
         //Update Life

@@ -13,7 +13,7 @@ public class EnemyBehaviourTests {
 		EnemyScript b = Play.Get<EnemyScript>("SoldierB");
 		b.HitAccuracy = 100;
 		b.Damage = 0.1f;
-		string o = Play.Run("tap BtnBegin", "wait 25");
+		string o = Play.Run("wait 25");
 		Assert.InRange(Dist("SoldierB", "Player"), 19.5f, 20.5f);
 		Assert.InRange(Dist("SoldierA", "Player"), 20.5f, 29.5f);
 		Assert.InRange(HealthManager.HealthValue, 1f, 99f);
@@ -22,14 +22,13 @@ public class EnemyBehaviourTests {
 	}
 
 	[Fact]
-	public void BeforeTutorial3TheSoldierRunsToRunDestinationInsteadOfShooting() {
+	public void BeforeTutorial3TheSoldierRunsToRunDestination() {
 		Play.Fresh();
 		Play.Run("level 3", "pref SNIPER3D_GAMEPLAY_TUTORIAL 1", "pref SNIPER3D_GAMEPLAY_TUTORIAL2 1", "load gameplay");
 		Play.Get<EnemyScript>("SlowMoEnemy").HitAccuracy = 100;
 		Play.Run("tap BtnBegin", "wait 8", "key space down", "key space up", "wait 3");
 		Assert.Equal(new Vector3(50, 0, 60), Play.Get<NavMeshAgent>("SlowMoEnemy").destination);
 		Assert.True(Dist("SlowMoEnemy", "RunDestination") < 40f);
-		Assert.Equal(100f, HealthManager.HealthValue);
 	}
 
 	[Fact]

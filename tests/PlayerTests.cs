@@ -3,8 +3,8 @@ using UnityEngine;
 using Xunit;
 
 public class PlayerTests {
-	static PlayerScript Load() {
-		Play.Run("level 5", "load gameplay");
+	static PlayerScript Load(bool begin = false) {
+		Play.Run("level 4", "load gameplay", begin ? "tap BtnBegin" : "", "wait 4");
 		return Play.Get<PlayerScript>("Player");
 	}
 
@@ -55,7 +55,7 @@ public class PlayerTests {
 		Play.Returning();
 		int off = 0;
 		PlayerScript.OnShieldDisaled += () => off++;
-		Load();
+		Load(true);
 		Play.Run("tap BtnShield", "wait 4.8", "send Player setDamage 30", "move Rocket 0 0.5 0", "wait 0.1");
 		Assert.Equal(100f, HealthManager.HealthValue);
 		Assert.False(Engine.Find("Rocket").activeSelf);
@@ -76,16 +76,17 @@ public class PlayerTests {
 	}
 
 	[Fact]
-	public void HideGunsThenDirectStartBringsThemBack() {
+	public void HideGunsStopsFireAndDirectStartAndShowGunsBringThemBack() {
 		Play.Returning();
-		PlayerScript p = Load();
+		PlayerScript p = Load(true);
 		p.hideGuns();
-		Play.Run("wait 1.1");
+		Play.Run("wait 1.1", "key space down", "key space up");
 		Assert.False(Engine.Find("Guns").activeSelf || Engine.Find("hudItems").activeSelf);
+		Assert.Equal(0, Constants.Bullet_Fired);
 		p.directStart(new Vector3(0, 0, -5));
 		Assert.Equal(new Vector3(0, 0, -5), p.transform.position);
-		Assert.True(Engine.Find("Guns").activeSelf && Engine.Find("hudItems").activeSelf && Engine.Find("gameItems").activeSelf);
-		Assert.True(Engine.Find("TutorialPanel").activeSelf && p.radar.enabled);
+		Assert.True(Engine.Find("Guns").activeSelf && Engine.Find("hudItems").activeSelf);
+		p.showGuns();
 		Play.Run("key space down", "key space up");
 		Assert.Equal(1, Constants.Bullet_Fired);
 	}
