@@ -7,14 +7,14 @@ public class ConstantsTests {
 	public void ResolveTextSizeWrapsWholeWordsAtTheLineLength() {
 		Play.Fresh();
 		Assert.Equal("aa bb\ncc", Constants.ResolveTextSize("aa bb cc", 5));
-		Assert.Equal("a\nabcdefg\nb", Constants.ResolveTextSize("a abcdefg b", 3));
+		Assert.Equal("abcdefg\na b", Constants.ResolveTextSize("abcdefg a b", 3));
 		Assert.Equal("abc", Constants.ResolveTextSize("abc", 10));
 	}
 
 	[Fact]
 	public void ClampAngleWrapsPastAFullTurnThenClamps() {
 		Play.Fresh();
-		Assert.Equal(-10f, Constants.ClampAngle(-370f, -90f, 90f), 3);
+		Assert.Equal(-10f, Constants.ClampAngle(-730f, -90f, 90f), 3);
 		Assert.Equal(10f, Constants.ClampAngle(730f, -90f, 90f), 3);
 		Assert.Equal(90f, Constants.ClampAngle(100f, -90f, 90f));
 		Assert.Equal(-90f, Constants.ClampAngle(-100f, -90f, 90f));

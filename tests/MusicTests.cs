@@ -26,7 +26,7 @@ public class MusicTests {
 	public void TheJingleStopsBGMusicKeepsItOffAndIgnoresRepeats() {
 		Play.Fresh();
 		string output = Play.Run("load menu", "send BGMusicManager Play COMPLETE", "send BGMusicManager Play BG_MUSIC2", "send BGMusicManager Play COMPLETE");
-		Assert.Single(Regex.Matches(output, "Complete"));
+		Assert.Single(Regex.Matches(output, "sound\\] Complete"));
 		Assert.False(Playing("BGMusic2"));
 		Play.Run("wait 3.1", "send BGMusicManager Play BG_MUSIC2");
 		Assert.True(Playing("BGMusic2"));

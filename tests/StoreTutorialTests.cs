@@ -12,9 +12,12 @@ public class StoreTutorialTests {
 		return Host.Named(name).GetComponent<Collider>().enabled;
 	}
 
-	static float X(string name, bool scale) {
-		Transform t = Host.Named(name).transform;
-		return scale ? t.localScale.x : t.position.x;
+	static float Scale(string name) {
+		return Host.Named(name).transform.localScale.x;
+	}
+
+	static float X(string name) {
+		return Host.Named(name).transform.position.x;
 	}
 
 	[Fact]
@@ -28,14 +31,14 @@ public class StoreTutorialTests {
 		Assert.Equal(new[] { "btnUpgradeGun" }, System.Array.FindAll(BUTTONS, Open));
 		Play.Run("tap UpgradeGunContinue", "wait 0.25");
 		Assert.True(On("upgradeGunDetailsDialog") && !On("bg"));
-		Assert.True(X("btnUpgradeGun", true) > 1f && X("upgradeGunArrow", false) < 0f);
+		Assert.True(Scale("btnUpgradeGun") > 1f && X("upgradeGunArrow") < 0f);
 		Assert.Contains("Gun 1 damage 60", Play.Run("tap btnUpgradeGun"));
 		Assert.True(On("upgradeGunSuccessDialog") && !Open("btnUpgradeGun"));
-		Assert.Equal(1f, X("btnUpgradeGun", true));
+		Assert.Equal(1f, Scale("btnUpgradeGun"));
 		Play.Run("tap GunSuccessContinue");
 		Assert.True(On("upgradeShieldDetailDialog") && Open("btnShieldUpgrade"));
 		Play.Run("tap ShieldDetailContinue", "wait 0.25");
-		Assert.True(On("upgradeShieldArrow") && X("btnShieldUpgrade", true) > 1f && X("upgradeShieldArrow", false) < 0f);
+		Assert.True(On("upgradeShieldArrow") && Scale("btnShieldUpgrade") > 1f && X("upgradeShieldArrow") < 0f);
 		Assert.Contains("Shield level 1", Play.Run("tap btnShieldUpgrade"));
 		Assert.True(On("upgradeShieldSuccessDialog") && !Open("btnShieldUpgrade") && !On("upgradeShieldArrow"));
 		Play.Run("tap ShieldSuccessContinue");
