@@ -32,6 +32,16 @@ public class EnemyBehaviourTests {
 	}
 
 	[Fact]
+	public void SoldierWaitingForTheFirstBulletFiresAtItsOwnRate() {
+		Play.Returning();
+		Play.Run("level 1", "load gameplay", "tap BtnBegin", "wait 5");
+		Play.Get<EnemyScript>("TutorialEnemy").HitAccuracy = 100;
+		Play.Get<EnemyScript>("TutorialEnemy").Damage = 0.01f;
+		string shots = Play.Run("key space down", "key space up", "wait 2");
+		Assert.InRange(shots.Split("[sound] Fire").Length - 1, 1, 12);
+	}
+
+	[Fact]
 	public void PointAtoBSoldiersExitOnceEach() {
 		Play.Returning();
 		int exits = 0;

@@ -51,6 +51,7 @@ public class GameplayTutorialTests {
 		Play.Fresh();
 		Play.Run("pref SNIPER3D_GAMEPLAY_TUTORIAL 1", "pref SNIPER3D_GAMEPLAY_TUTORIAL2 1", "level 3", "load gameplay", "tap BtnBegin", "wait 11");
 		Play.Run("tap BtnZoom", "wait 1", "tap BtnFire", "wait 1");
+		Assert.Equal(0.5f, Host.Named("SlowMoEnemy").transform.FindChild("healthBarRoot").FindChild("healthBar").localScale.x);
 		Assert.True(Shown("SlowMO"));
 		Play.Run("wait 7");
 		Assert.True(Shown("ForceSlowMO"));
