@@ -97,6 +97,11 @@ public class Host {
 			throw new Exception("no method " + method + " taking an argument on " + go.name);
 		}
 		Type t = m.GetParameters()[0].ParameterType;
+		string[] xyz = arg.Split(',');
+		if (t == typeof(Vector3)) {
+			go.SendMessage(method, new Vector3(F(xyz[0]), F(xyz[1]), F(xyz[2])));
+			return;
+		}
 		go.SendMessage(method, t.IsEnum ? Enum.Parse(t, arg) : Convert.ChangeType(arg, t, CultureInfo.InvariantCulture));
 	}
 
