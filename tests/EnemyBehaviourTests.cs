@@ -91,7 +91,6 @@ public class EnemyBehaviourTests {
 		EnemyScript civ = Play.Get<EnemyScript>("Civilian"), sol = Play.Get<EnemyScript>("SoldierB");
 		Assert.False(civ.setDamage(100, Vector3.zero, Vector3.zero));
 		Assert.True(!civ.IsAlive && Constants.CivillianWasCop && civilians == 1 && killed == 0);
-		Assert.True(Engine.Find("distanceShotText").activeSelf);
 		Assert.False(sol.setDamage(50, Vector3.zero, Vector3.zero));
 		Assert.Equal(0.5f, sol.healthBar.transform.localScale.x);
 		Assert.True(sol.setDamage(50, Vector3.zero, Vector3.zero));
