@@ -25,16 +25,14 @@ public class LMC : MonoBehaviour {
 		EnemyScript.OnEnemyKilled += OnEnemyKilled;
 	}
 
+	// The finished level is left: its mission's tutorial is recorded only now, so every check of the killing shot still reads it as not done.
 	void OnDisable() {
 		EnemyScript.OnEnemyKilled -= OnEnemyKilled;
-	}
-
-	void OnEnemyKilled() {
-		if (g_enemyUnitsRemaining > 0) {
+		if (!Constants.IsLevelOver) {
 			return;
 		}
-		Constants.IsLevelOver = true;
-		int mission = Constants.Selected_Level - 1;
+		// The level that was played; Selected_Level may already name the next one.
+		int mission = System.Array.IndexOf(levels, currentLevelData);
 		if (mission == 0) {
 			Sniper3DTutorialPreferenceManager.SetHasBeenThroughGamePlayTutorial(true);
 		} else if (mission == 1) {
@@ -42,6 +40,13 @@ public class LMC : MonoBehaviour {
 		} else if (mission == 2) {
 			Sniper3DTutorialPreferenceManager.SetHasBeenThroughGamePlayTutorial3(true);
 		}
+	}
+
+	void OnEnemyKilled() {
+		if (g_enemyUnitsRemaining > 0) {
+			return;
+		}
+		Constants.IsLevelOver = true;
 	}
 
 	public static int calculateKp(LevelData level) {

@@ -29,8 +29,15 @@ public class GameplayTutorialTests {
 		Play.Run("tap BtnFire");
 		Assert.False(Shown("FireButton"));
 		Assert.False(Play.Get<EnemyScript>("TutorialEnemy").IsAlive);
+		Play.Run("wait 12");
+		// The kill shot still reads the tutorial as not done; it is recorded when the level is left.
+		Assert.EndsWith(":TapFire2", Constants.EventTutorialString);
+		Assert.False(Shown("Elimination"));
+		Assert.False(Sniper3DTutorialPreferenceManager.GetHasBeenThroughGamePlayTutorial());
+		Play.Run("level 2", "load gameplay");
 		Assert.True(Sniper3DTutorialPreferenceManager.GetHasBeenThroughGamePlayTutorial());
 		Assert.False(Sniper3DTutorialPreferenceManager.GetHasBeenThroughGamePlayTutorial2());
+		Assert.False(Shown("TutorialSign"));
 	}
 
 	[Fact]
@@ -43,6 +50,7 @@ public class GameplayTutorialTests {
 		Play.Run("tap BtnFire", "wait 16");
 		Assert.Equal("HOSTAGE_RUNNING", Play.Get<Animator>("HostageModel").state);
 		Assert.Equal(12f, Host.Named("Hostage").transform.position.z, 1);
+		Play.Run("load menu");
 		Assert.True(Sniper3DTutorialPreferenceManager.GetHasBeenThroughGamePlayTutorial2());
 	}
 
@@ -62,8 +70,9 @@ public class GameplayTutorialTests {
 		Assert.Equal(0.1f, Time.timeScale);
 		Play.Run("tap BtnFire", "wait 15");
 		Assert.True(Play.Get<EnemyScript>("SlowMoEnemy").IsDead);
-		Assert.True(Sniper3DTutorialPreferenceManager.GetHasBeenThroughGamePlayTutorial3());
 		Assert.Equal(1f, Time.timeScale);
+		Play.Run("load menu");
+		Assert.True(Sniper3DTutorialPreferenceManager.GetHasBeenThroughGamePlayTutorial3());
 	}
 
 	[Fact]
