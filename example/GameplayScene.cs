@@ -231,6 +231,7 @@ public class GameplayScene {
 		Barrel("Barrel2", 8f, 80f);
 		GameObject train = At(Make("TrainGun", null, typeof(BoxCollider), typeof(Renderer)), -8f, 0f, 85f);
 		train.tag = "TrainGun";
+		train.layer = LayerMask.NameToLayer("TrainGuns");
 		Make("TrainGunBarrel", train, typeof(Renderer));
 		Make("RunDestination").tag = Constants.RunDestination;
 		At(Engine.Find("RunDestination"), 50f, 0f, 60f);
@@ -242,6 +243,7 @@ public class GameplayScene {
 	static GameObject Barrel(string name, float x, float z) {
 		GameObject barrel = At(Make(name, null, typeof(BoxCollider), typeof(Renderer), typeof(BarrelHealthScript)), x, 0f, z);
 		barrel.tag = "Barrel";
+		barrel.layer = LayerMask.NameToLayer("TrainGuns");
 		barrel.GetComponent<BoxCollider>().center = new Vector3(0f, 1f, 0f);
 		barrel.GetComponent<BoxCollider>().size = new Vector3(1f, 2f, 1f);
 		BarrelHealthScript script = barrel.GetComponent<BarrelHealthScript>();
@@ -261,6 +263,7 @@ public class GameplayScene {
 	static void Body(EnemyScript enemy) {
 		GameObject go = enemy.gameObject;
 		go.tag = "enemy";
+		go.layer = LayerMask.NameToLayer("enemy");
 		go.AddComponent<Rigidbody>().isKinematic = true;
 		BoxCollider box = go.AddComponent<BoxCollider>();
 		box.center = new Vector3(0f, 1f, 0f);

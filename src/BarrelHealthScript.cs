@@ -30,7 +30,7 @@ public class BarrelHealthScript : MonoBehaviour {
 		int caseMask = LayerMask.NameToLayer("enemy");
 		int sphereMask = LayerMask.NameToLayer("TrainGuns");
 
-		Collider[] colliders = Physics.OverlapSphere (transform.position,radius,caseMask|sphereMask);
+		Collider[] colliders = Physics.OverlapSphere (transform.position,radius,1 << caseMask | 1 << sphereMask);
 		
 		// Enemies take 5000 damage immediately. Train guns react after 0.2 s and barrels after 0.7
 		// s.

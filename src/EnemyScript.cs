@@ -378,7 +378,7 @@ public class EnemyScript : MonoBehaviour
                 int rand = Random.Range(0, 100);
                 if (rand > 80)
                 {
-                    Methods.playSound(randomSoldierSounds[Random.Range(0, randomSoldierSounds.Length - 1)]);
+                    Methods.playSound(randomSoldierSounds[Random.Range(0, randomSoldierSounds.Length)]);
                 }
             }
         }
@@ -670,6 +670,11 @@ public class EnemyScript : MonoBehaviour
             {
                 if (isCivilian)
                 {
+                    // A civilian already dead is not killed, nor counted, again.
+                    if (!isAlive)
+                    {
+                        return false;
+                    }
                     if (Head != null)
                     {
                         Head.SetActive(false);
@@ -920,8 +925,8 @@ public class EnemyScript : MonoBehaviour
             {
                 _Interval = 0.3f;
             }
-            // This cast throws unless the instance is an EnemySoldierScript.
-            if (((EnemySoldierScript)this).BulletTrail != null)
+            // Only an EnemySoldierScript has a bullet trail.
+            if (this is EnemySoldierScript && ((EnemySoldierScript)this).BulletTrail != null)
             {
                 var trail = Instantiate(((EnemySoldierScript)this).BulletTrail, MuzzleFlash.transform.position,
                     Quaternion.identity) as GameObject;

@@ -216,8 +216,8 @@ public class MouseLook : MonoBehaviour {
 		// negated to match the sign used in OnDrag.
 		rotationX = transform.localEulerAngles.y;
 		rotationY = -transform.localEulerAngles.x;
-		totalEnemyCount = Methods.calculateSum(LMC.currentLevelData.enemyCount);
 		if (LMC.currentLevelData != null) {
+			totalEnemyCount = Methods.calculateSum(LMC.currentLevelData.enemyCount);
 			beginScreenObjective.text = LMC.calculateKp(LMC.currentLevelData) + "";
 			d2txt.text = Constants.ResolveTextSize(Constants.Level_Message, 32);
 		}
@@ -385,6 +385,7 @@ public class MouseLook : MonoBehaviour {
 	}
 
 	private void ToggleZoom() {
+		bool wasZoomed = isZoomed;
 		if (isZoomed) {
 			SkinnedMeshRenderer sniperRenderer = SniperAnimator.GetComponentInChildren<SkinnedMeshRenderer>();
 			if (sniperRenderer) {
@@ -407,7 +408,7 @@ public class MouseLook : MonoBehaviour {
 			ToggleZoomOld();
 		}
 		// In mission 2's tutorial, leaving zoom turns it straight back on.
-		if (Constants.Selected_Level - 1 == 2 && !Sniper3DTutorialPreferenceManager.GetHasBeenThroughGamePlayTutorial3() && !isZoomed) {
+		if (Constants.Selected_Level - 1 == 2 && !Sniper3DTutorialPreferenceManager.GetHasBeenThroughGamePlayTutorial3() && wasZoomed) {
 			if (SniperAnimator) {
 				SniperAnimator.SetBool("Aim", true);
 			}
@@ -553,7 +554,7 @@ public class MouseLook : MonoBehaviour {
 		// Steps come every AirGunReloadtime / 5, which is 0.4 s for a 2 s reload. Count reaches 5
 		// without a final wait, and reloadBullets puts it back to 0.
 		while (Count < 5) {
-			bullets[Count++].gameObject.SetActive(false);
+			bullets[Count++].gameObject.SetActive(true);
 			if (Count == 5) {
 				yield break;
 			}
@@ -597,15 +598,15 @@ public class MouseLook : MonoBehaviour {
 	private void playReloadSound() {
 		// CurrentGun is 1-based here. Each gun range maps to one reload sound, and a number
 		// outside all ranges plays nothing.
-		if (CurrentGun >= 0 && CurrentGun <= 3 || CurrentGun >= 12 && CurrentGun <= 15) {
+		if (CurrentGun >= 1 && CurrentGun <= 4 || CurrentGun >= 13 && CurrentGun <= 16) {
 			StartCoroutine("PlayDelayedReloadSound");
 			return;
 		}
-		if (CurrentGun >= 4 && CurrentGun <= 7 || CurrentGun >= 16 && CurrentGun <= 19) {
+		if (CurrentGun >= 5 && CurrentGun <= 8 || CurrentGun >= 17 && CurrentGun <= 20) {
 			Methods.playSound(Constants.getAudioFromContainer("AutoReload"));
 			return;
 		}
-		if (CurrentGun >= 8 && CurrentGun <= 11 || CurrentGun >= 20 && CurrentGun <= 23) {
+		if (CurrentGun >= 9 && CurrentGun <= 12 || CurrentGun >= 21 && CurrentGun <= 24) {
 			Methods.playSound(Constants.getAudioFromContainer("SniperReload"));
 		}
 	}
@@ -762,12 +763,12 @@ public class MouseLook : MonoBehaviour {
 							hud.ShowHeadShot();
 						}
 						EnemyScript headEnemy = hit.transform.GetComponent<EnemyScript>();
-						if (headEnemy.isCivilian) {
+						if (headEnemy != null && headEnemy.isCivilian) {
 							Constants.IsKilledByPlayer = true;
 						}
 						// A true result leads to the kill-shot path; otherwise only a blood splat
 						// is shown.
-						if (headEnemy.setDamage(mBulletDamage * 2f, bulletCastPoint.position, hit.point, false)) {
+						if (headEnemy != null && headEnemy.setDamage(mBulletDamage * 2f, bulletCastPoint.position, hit.point, false)) {
 							if (headEnemy.isSoldier && !headEnemy.isCivilian) {
 								if (!Sniper3DTutorialPreferenceManager.GetHasBeenThroughGamePlayTutorial()) {
 									FindObjectOfType<Sniper3DGameplayTutorialManager>().DisableAll();
@@ -877,7 +878,7 @@ public class MouseLook : MonoBehaviour {
 			LastX = tempX;
 			LastY = tempY;
 			rotationX = Mathf.LerpAngle(rotationX, TargetX, Time.deltaTime * SloMoScale);
-			rotationY = Mathf.LerpAngle(rotationY, TargetY, Time.deltaTime);
+			rotationY = Mathf.LerpAngle(rotationY, TargetY, Time.deltaTime * SloMoScale);
 			rotationY = Constants.ClampAngle(rotationY, minimumY, maximumY);
 			// Pitch is negated because a positive X Euler angle tips the camera down.
 			transform.localEulerAngles = new Vector3(-rotationY, rotationX, 0f);
@@ -934,7 +935,8 @@ public class MouseLook : MonoBehaviour {
 				enemy.healthBar.transform.parent.gameObject.SetActive(false);
 			}
 			// Time and SloMoScale are reset so that killShot starts from normal speed even if slow
-			// motion was active.
+			// motion was active, and the drain is stopped so it can't reset them again later.
+			StopCoroutine("ConsumeSloMo");
 			Time.timeScale = SloMoScale = 1f;
 			Material[] materials = SniperMan.GetComponent<SkinnedMeshRenderer>().materials;
 			materials[0].color = new Color(1f, 1f, 1f, 1f);
@@ -1017,7 +1019,7 @@ public class MouseLook : MonoBehaviour {
 		if (Constants.Selected_Level - 1 == 1) {
 			GameObject hostage = GameObject.FindGameObjectWithTag(Constants.Hostage);
 			hostage.GetComponent<ModelAnimatorScript>().playAnim(ANIMSTATES.Infantry.HOSTAGE_RUNNING);
-			hostage.transform.eulerAngles = new Vector3(hostage.transform.rotation.x, 180f, hostage.transform.rotation.z);
+			hostage.transform.eulerAngles = new Vector3(hostage.transform.eulerAngles.x, 180f, hostage.transform.eulerAngles.z);
 			LeanTween.move(hostage, new Vector3(hostage.transform.position.x, hostage.transform.position.y, hostage.transform.position.z - 20f), 5f);
 		}
 		if (Constants.Selected_Level - 1 == 2) {
@@ -1293,6 +1295,7 @@ public class MouseLook : MonoBehaviour {
 	/// Every stop starts a refill, including a stop that does not come from ConsumeSloMo.
 	/// </summary>
 	public void StopSloMo() {
+		StopCoroutine("ConsumeSloMo");
 		SniperAnimator.updateMode = AnimatorUpdateMode.Normal;
 		Time.timeScale = 1f;
 		SloMoScale = 1f;

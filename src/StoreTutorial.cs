@@ -33,10 +33,11 @@ public class StoreTutorial : MonoBehaviour
 
 	void OnEnable()
 	{
-		// The object switches itself off once the store tutorial has been shown; the handlers
-		// below are still attached on that pass, and OnDisable detaches them.
+		// The object switches itself off once the store tutorial has been shown; OnDisable has
+		// already run by then, so the handlers below are not attached on that pass.
 		if (PreferenceManager.getStoreTutorialShown()) {
 			gameObject.SetActive (false);
+			return;
 		} else {
 			disableColliders();
 			bg.SetActive(true);

@@ -78,6 +78,8 @@ public class FireTests {
 		Assert.True(Constants.CivillianWasCop);
 		Assert.True(Host.Named("distanceShotText").activeSelf);
 		Assert.Equal(2, killed);
+		Play.Run("send Civilian DieAfter 0", "wait 0.1");
+		Assert.Equal(1, civilians);
 	}
 
 	[Fact]

@@ -124,10 +124,9 @@ namespace UnityEngine
 		{
 			if (!m.awoken) { m.awoken = true; Message(m, "Awake"); }
 			if (m.live || m.destroyed || !m.isEnabled || !m.go.activeInHierarchy) return;
+			// Live from OnEnable on: switched off from inside it, OnDisable runs at once, as in Unity.
+			m.live = true;
 			Message(m, "OnEnable");
-			// Switched off from inside OnEnable: OnDisable follows once OnEnable has returned.
-			if (!m.destroyed && m.isEnabled && m.go.activeInHierarchy) m.live = true;
-			else Message(m, "OnDisable");
 		}
 
 		static void Disable(MonoBehaviour m)
