@@ -117,22 +117,20 @@ public class PlayerScript : MonoBehaviour
 	/// </summary>
 	private float AngleDir(Vector3 fwd, Vector3 targetDir, Vector3 up)
 	{
-		Vector3 rhs = Vector3.Cross(fwd, targetDir);
-		float num = Vector3.Dot(rhs, up);
-		float result;
-		if (num > 0f)
+		Vector3 cross = Vector3.Cross(fwd, targetDir);
+		float side = Vector3.Dot(cross, up);
+		if (side > 0f)
 		{
-			result = 1f;
+			return 1f;
 		}
-		else if (num < 0f)
+		else if (side < 0f)
 		{
-			result = -1f;
+			return -1f;
 		}
 		else
 		{
-			result = 0f;
+			return 0f;
 		}
-		return result;
 	}
 
 	private void gameoverFunctionality()
@@ -164,11 +162,11 @@ public class PlayerScript : MonoBehaviour
 		}
 		else
 		{
-			ShipRocketScript component = collider.GetComponent<ShipRocketScript>();
-			if (component != null)
+			ShipRocketScript shipRocket = collider.GetComponent<ShipRocketScript>();
+			if (shipRocket != null)
 			{
-				this.setDamage(component.getDamage());
-				component.Recycle<ShipRocketScript>();
+				this.setDamage(shipRocket.getDamage());
+				shipRocket.Recycle<ShipRocketScript>();
 			}
 		}
 	}
@@ -248,16 +246,14 @@ public class PlayerScript : MonoBehaviour
 	/// </summary>
 	public string GetLast(string source, int tail_length)
 	{
-		string result;
 		if (tail_length >= source.Length)
 		{
-			result = source;
+			return source;
 		}
 		else
 		{
-			result = source.Substring(source.Length - tail_length);
+			return source.Substring(source.Length - tail_length);
 		}
-		return result;
 	}
 
 	/// <summary>
@@ -266,16 +262,14 @@ public class PlayerScript : MonoBehaviour
 	/// </summary>
 	public string GetIst(string source, int head_length)
 	{
-		string result;
 		if (head_length >= source.Length)
 		{
-			result = source;
+			return source;
 		}
 		else
 		{
-			result = source.Substring(head_length);
+			return source.Substring(head_length);
 		}
-		return result;
 	}
 
 	public void updatePlayerDetails()
@@ -323,7 +317,7 @@ public class PlayerScript : MonoBehaviour
 		if (!this.isShieldEnabled)
 		{
 			this.isShieldEnabled = true;
-			LeanTween.scale(this.shield, Vector3.one, 2f);
+			LeanTween.scale(this.shield, Vector3.one, SHIELD_TWEEN_TIME);
 			base.StartCoroutine("disableShield");
 			base.StartCoroutine("spinShield");
 		}
@@ -343,9 +337,9 @@ public class PlayerScript : MonoBehaviour
 	{
 		// The shield lasts for the invisibility level plus 5 seconds, so level 3 gives 8 s.
 		// Protection ends as soon as the 2 s shrink starts.
-		yield return new WaitForSeconds(PreferenceManager.getInvisiabilityLevel() + 5f);
+		yield return new WaitForSeconds(PreferenceManager.getInvisiabilityLevel() + SHIELD_OFFSET_TIME);
 		this.isShieldEnabled = false;
-		LeanTween.scale(this.shield, Vector3.zero, 2f);
+		LeanTween.scale(this.shield, Vector3.zero, SHIELD_TWEEN_TIME);
 		// Stopping by name only works because spinShield was started by name.
 		base.StopCoroutine("spinShield");
 		if (PlayerScript.OnShieldDisaled != null)
