@@ -627,9 +627,9 @@ public class EnemyScript : MonoBehaviour
             {
                 // For example, 25 health out of 100 scales the bar to 0.25 on x and leaves y and z
                 // as they are.
-                float val = myData.health / MAX_HEALTH;
+                float healthRatio = myData.health / MAX_HEALTH;
                 Vector3 healthBarScale = healthBar.transform.localScale;
-                healthBar.transform.localScale = new Vector3(val, healthBarScale.y, healthBarScale.z);
+                healthBar.transform.localScale = new Vector3(healthRatio, healthBarScale.y, healthBarScale.z);
             }
         }
 
@@ -768,12 +768,12 @@ public class EnemyScript : MonoBehaviour
                         // animation only play when at least one other enemy is still counted.
                         if (LMC.g_enemyUnitsRemaining >= 1)
                         {	
-                            Quaternion _rotation = transform.rotation;
-                            Quaternion rotationEulers = Quaternion.LookRotation(lookPoint - transform.position, Vector3.up);
+                            Quaternion currentRotation = transform.rotation;
+                            Quaternion lookRotation = Quaternion.LookRotation(lookPoint - transform.position, Vector3.up);
 
                             // Only the yaw is taken from lookPoint. The current pitch and roll are
                             // kept so the body stays upright while it turns.
-                            transform.rotation = Quaternion.Euler(_rotation.eulerAngles.x, rotationEulers.eulerAngles.y, _rotation.eulerAngles.z);
+                            transform.rotation = Quaternion.Euler(currentRotation.eulerAngles.x, lookRotation.eulerAngles.y, currentRotation.eulerAngles.z);
 
                             playDeathAnimation();
                         }

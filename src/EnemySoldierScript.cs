@@ -30,12 +30,12 @@ public class EnemySoldierScript : EnemyScript
 		base.onSpawn(pData, null);
 	}
 
-	public void onSoldierSpawnPAB(EnemyDO pData, Transform et)
+	public void onSoldierSpawnPAB(EnemyDO pData, Transform exitTransform)
 	{
 		// Same reset as the other spawn path, but this one passes a transform to onSpawn.
 		this.fireSound.Stop();
 		this.HeadArea.SetActive(true);
-		base.onSpawn(pData, et);
+		base.onSpawn(pData, exitTransform);
 	}
 
 	public override void OnStartingFire()
@@ -95,7 +95,7 @@ public class EnemySoldierScript : EnemyScript
 			}
 			else if (this.animScript.lastAnim == ANIMSTATES.Infantry.FIRE)
 			{
-				ANIMSTATES.Infantry[] array = new ANIMSTATES.Infantry[]
+				ANIMSTATES.Infantry[] deaths = new ANIMSTATES.Infantry[]
 				{
 					ANIMSTATES.Infantry.STANDING_DEATH,
 					ANIMSTATES.Infantry.DEATH_LEFT,
@@ -103,11 +103,11 @@ public class EnemySoldierScript : EnemyScript
 					ANIMSTATES.Infantry.DEATH_BACK,
 					ANIMSTATES.Infantry.DEATH_FRONT
 				};
-				this.animScript.playAnim(array[UnityEngine.Random.Range(0, array.Length)]);
+				this.animScript.playAnim(deaths[UnityEngine.Random.Range(0, deaths.Length)]);
 			}
 			else
 			{
-				ANIMSTATES.Infantry[] array2 = new ANIMSTATES.Infantry[]
+				ANIMSTATES.Infantry[] deaths = new ANIMSTATES.Infantry[]
 				{
 					ANIMSTATES.Infantry.STANDING_DEATH,
 					ANIMSTATES.Infantry.DEATH_LEFT,
@@ -115,7 +115,7 @@ public class EnemySoldierScript : EnemyScript
 					ANIMSTATES.Infantry.DEATH_BACK,
 					ANIMSTATES.Infantry.DEATH_FRONT
 				};
-				this.animScript.playAnim(array2[UnityEngine.Random.Range(0, array2.Length)]);
+				this.animScript.playAnim(deaths[UnityEngine.Random.Range(0, deaths.Length)]);
 			}
 		}
 	}
