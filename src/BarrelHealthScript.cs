@@ -27,10 +27,10 @@ public class BarrelHealthScript : MonoBehaviour {
 			exp = Instantiate(explosionParticle,effectPosition , Quaternion.identity) as GameObject;
 
 		StartCoroutine(stopEmission(exp));
-		int caseMask = LayerMask.NameToLayer("enemy");
-		int sphereMask = LayerMask.NameToLayer("TrainGuns");
+		int enemyLayer = LayerMask.NameToLayer("enemy");
+		int trainGunsLayer = LayerMask.NameToLayer("TrainGuns");
 
-		Collider[] colliders = Physics.OverlapSphere (transform.position,radius,1 << caseMask | 1 << sphereMask);
+		Collider[] colliders = Physics.OverlapSphere (transform.position,radius,1 << enemyLayer | 1 << trainGunsLayer);
 		
 		// Enemies take 5000 damage immediately. Train guns react after 0.2 s and barrels after 0.7
 		// s.
@@ -78,8 +78,8 @@ public class BarrelHealthScript : MonoBehaviour {
 			exp = Instantiate(explosionParticleCos, co.gameObject.transform.position , Quaternion.identity) as GameObject;
 		
 		StartCoroutine(stopEmission(exp));
-		Renderer[] r = co.gameObject.GetComponentsInChildren<Renderer>();
-		foreach ( Renderer rend in r){
+		Renderer[] renderers = co.gameObject.GetComponentsInChildren<Renderer>();
+		foreach ( Renderer rend in renderers){
 			rend.material.color = Color.black;
 		}
 	}
