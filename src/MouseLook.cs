@@ -157,7 +157,7 @@ public class MouseLook : MonoBehaviour {
 	public GameObject BulletBehindParticals;
 	private float enemyAnimatorPreviousSpeed;
 	private DummyScript dummy;
-	private BulletSound obj;
+	private BulletSound bulletSound;
 	private SoundManager _SoundManager;
 	private PoolingSystem poolingSystem;
 	private GameObject currentGunSound;
@@ -1053,8 +1053,8 @@ public class MouseLook : MonoBehaviour {
 	}
 
 	private IEnumerator followBody() {
-		obj = GetComponentInChildren<BulletSound>();
-		obj.enabled = false;
+		bulletSound = GetComponentInChildren<BulletSound>();
+		bulletSound.enabled = false;
 		dummy = GetComponentInChildren<DummyScript>();
 		// Moving the dummy up one level detaches it from this camera's rotation before it is used
 		// as a look target.

@@ -248,21 +248,21 @@ public class Sniper3DGameplayTutorialManager : MonoBehaviour {
 	/// time once after two seconds.
 	/// </summary>
 	IEnumerator FollowTutorialEnemy() {
-		float i = 0;
+		float elapsed = 0;
 		bool isFirstTime = true;
 		FindObjectOfType<MouseLook>().MovementTutorialOverride = true;
 		DummyScript head = SlowMOTutorialEnemy.GetComponentInChildren<DummyScript> ();
 		while(!SlowMOTutorialEnemy.GetComponent<EnemyScript> ().IsDead){
 			GameObject MainCamera = GameObject.FindGameObjectWithTag ("MainCamera");
 			Vector3 relativePos = head.transform.position - MainCamera.transform.position;
-			var rotation1 = Quaternion.LookRotation(relativePos);
+			var lookRotation = Quaternion.LookRotation(relativePos);
 			// Time.time grows without bound, so the lerp factor soon goes past 1 and the camera
 			// snaps straight to the target.
-			MainCamera.transform.rotation = Quaternion.Lerp(MainCamera.transform.rotation, rotation1, Time.time * 2.0f);
-			// i counts unscaled frames of deltaTime; once timeScale is 0, deltaTime is 0, so it
+			MainCamera.transform.rotation = Quaternion.Lerp(MainCamera.transform.rotation, lookRotation, Time.time * 2.0f);
+			// elapsed adds up scaled deltaTime; once timeScale is 0, deltaTime is 0, so it
 			// stops growing.
-			i+=Time.deltaTime;
-			if(i >=2 && isFirstTime && !TutorialIsSlowMoPressed && LMC.g_enemyUnitsRemaining >=1) { 
+			elapsed+=Time.deltaTime;
+			if(elapsed >=2 && isFirstTime && !TutorialIsSlowMoPressed && LMC.g_enemyUnitsRemaining >=1) { 
 				// Freezing time pauses the game until something else restores timeScale, and the
 				// blockers keep other input out in the meantime.
 				Time.timeScale = 0f;

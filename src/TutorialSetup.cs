@@ -7,10 +7,10 @@ using UnityEngine;
 public class TutorialSetup : MonoBehaviour {
 	void Start() {
 		if (Sniper3DTutorialPreferenceManager.GetHasBeenThroughGamePlayTutorial()){
-			foreach (GameObject i in TutorialObjects) {
+			foreach (GameObject tutorialObject in TutorialObjects) {
 				// This toggles the state instead of setting it, so objects laid out active become
 				// inactive and the other way round.
-				i.gameObject.SetActive(!i.activeSelf);
+				tutorialObject.SetActive(!tutorialObject.activeSelf);
 			}
 		}
 	}
