@@ -14,9 +14,8 @@ public class Sniper3DTutorialPreferenceManager {
 	private const string SNIPER3D_STORE_TUTORIAL_BUY_GUN = "SNIPER3D_STORE_TUTORIAL_BUY_GUN";
 
 	public static bool GetHasBeenThroughGamePlayTutorial() {
-		int temp = PlayerPrefs.GetInt(SNIPER3D_GAMEPLAY_TUTORIAL,0);
 		// Any value other than zero counts as done.
-		return temp == 0? false: true;
+		return PlayerPrefs.GetInt(SNIPER3D_GAMEPLAY_TUTORIAL,0) != 0;
 	}
 
 	public static void SetHasBeenThroughGamePlayTutorial(bool flag) {
@@ -30,8 +29,7 @@ public class Sniper3DTutorialPreferenceManager {
 	}
 
 	public static bool GetHasBeenThroughGamePlayTutorial2() {
-		int temp = PlayerPrefs.GetInt(SNIPER3D_GAMEPLAY_TUTORIAL2,0);
-		return temp == 0? false: true;
+		return PlayerPrefs.GetInt(SNIPER3D_GAMEPLAY_TUTORIAL2,0) != 0;
 	}
 	
 	public static void SetHasBeenThroughGamePlayTutorial2(bool flag) {
@@ -46,8 +44,7 @@ public class Sniper3DTutorialPreferenceManager {
 	/// Tutorial 3 decides whether ForceFireButton brings up the Fire1 prompt.
 	/// </summary>
 	public static bool GetHasBeenThroughGamePlayTutorial3() {
-		int temp = PlayerPrefs.GetInt(SNIPER3D_GAMEPLAY_TUTORIAL3,0);
-		return temp == 0? false: true;
+		return PlayerPrefs.GetInt(SNIPER3D_GAMEPLAY_TUTORIAL3,0) != 0;
 	}
 	
 	public static void SetHasBeenThroughGamePlayTutorial3(bool flag) {
@@ -59,8 +56,7 @@ public class Sniper3DTutorialPreferenceManager {
 	}
 
 	public static bool GetHasBeenThroughMenuTutorial() {
-		int temp = PlayerPrefs.GetInt(SNIPER3D_MENU_TUTORIAL,0);
-		return temp == 0? false: true;
+		return PlayerPrefs.GetInt(SNIPER3D_MENU_TUTORIAL,0) != 0;
 	}
 	
 	public static void SetHasBeenThroughMenuTutorial(bool flag) {
@@ -72,8 +68,7 @@ public class Sniper3DTutorialPreferenceManager {
 	}
 
 	public static bool GetHasBeenThroughStoreTutorial() {
-		int temp = PlayerPrefs.GetInt(SNIPER3D_STORE_TUTORIAL,0);
-		return temp == 0? false: true;
+		return PlayerPrefs.GetInt(SNIPER3D_STORE_TUTORIAL,0) != 0;
 	}
 	
 	public static void SetHasBeenThroughStoreTutorial(bool flag) {
@@ -85,8 +80,7 @@ public class Sniper3DTutorialPreferenceManager {
 	}
 
 	public static bool GetHasBeenThroughStoreTutorialBuyGun() {
-		int temp = PlayerPrefs.GetInt(SNIPER3D_STORE_TUTORIAL_BUY_GUN,0);
-		return temp == 0? false: true;
+		return PlayerPrefs.GetInt(SNIPER3D_STORE_TUTORIAL_BUY_GUN,0) != 0;
 	}
 
 	public static void SetHasBeenThroughStoreTutorialBuyGun(bool flag) {
